@@ -29,12 +29,12 @@ public class generalGUIScript : MonoBehaviour {
 				// the last matching load wins.
 				if (rayHit.transform.gameObject.name == "buttonExitCube")
 				{
-					Application.LoadLevel("gameMenu");
+					Application.LoadLevel("menu");
 				} 
 				
 				if (rayHit.transform.gameObject.name == "buttonPlayCube")
 				{
-					Application.LoadLevel("gameScene");
+					Application.LoadLevel("game");
 				}
 
 				if (rayHit.transform.gameObject.name == "buttonInstructionsCube")
@@ -44,17 +44,17 @@ public class generalGUIScript : MonoBehaviour {
 
 				if (rayHit.transform.gameObject.name == "buttonLeaderboardCube")
 				{
-					Application.LoadLevel("gameLeaderboard");
+					Application.LoadLevel("lbWeekly");
 				}
 				
 				if (rayHit.transform.gameObject.name == "buttonRetryCube")
 				{
-					Application.LoadLevel("gameScene");
+					Application.LoadLevel("game");
 				}
 
 				if (rayHit.transform.gameObject.name == "buttonAddScore")
 				{
-					Application.LoadLevel("gameAddScore");
+					Application.LoadLevel("addScore");
 				}
 				
 			}

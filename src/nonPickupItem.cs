@@ -94,12 +94,12 @@ public class nonPickupItem : MonoBehaviour
             if(tag == "penalty")
             {
                 gvUIGame.addScore(-10);
-                gs_player.resetPerfectRun();
+                gs_bossScript.resetPerfectRun();
             }
             else
             {
                 gvGame.setLaneChoas(go_lane);
-                gs_player.resetPerfectRun();
+                gs_bossScript.resetPerfectRun();
 
                 //SHAKE CAMERA
                 iTween.ShakePosition(gvCameraObj, 0.125f * Vector3.one, 0.125f);

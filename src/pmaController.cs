@@ -283,6 +283,7 @@ public class pmaController : MonoBehaviour
 		{
 			gvBillBoardToActivate.SetActive(true);
 			this.setDisplayImage();
+			gvUIPma.init();
 			gvUIPma.effectAtBegin();
 			pmaConfig.showOnStartUp = false;
 		}
