@@ -156,12 +156,9 @@ namespace UnityEngine
 
 			if (onFrame != null) onFrame();
 
-			foreach (KeyValuePair<Object, double> d in destroys.ToArray())
-			{
-				if (d.Value > time + 1e-6) continue;
-				destroys.Remove(d);
-				Kill(d.Key);
-			}
+			List<KeyValuePair<Object, double>> due = destroys.FindAll(d => d.Value <= time + 1e-6);
+			destroys.RemoveAll(d => d.Value <= time + 1e-6);
+			foreach (KeyValuePair<Object, double> d in due) Kill(d.Key);
 
 			Input.EndFrame();
 			if (pendingLevel != null)
@@ -285,16 +282,16 @@ namespace UnityEngine
 			if (obj.destroyed) return;
 			obj.destroyed = true;
 			GameObject go = obj as GameObject;
-			if (go != null)
+			if ((object)go != null)
 			{
-				objects.Remove(go);
+				objects.RemoveAll(o => ReferenceEquals(o, go));
 				foreach (Component c in go.components) c.destroyed = true;
 				foreach (Transform child in go.transform.children.ToArray()) Kill(child.gameObject);
-				if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
+				if ((object)go.transform.parent != null) go.transform.parent.children.RemoveAll(t => ReferenceEquals(t, go.transform));
 			}
 			else if (obj is Component)
 			{
-				((Component)obj).gameObject.components.Remove((Component)obj);
+				((Component)obj).gameObject.components.RemoveAll(c => ReferenceEquals(c, obj));
 			}
 		}
 
