@@ -1,5 +1,5 @@
 // Stand-in for the game's server: starts GameServer on 127.0.0.1 (port from the first argument,
-// 8085 when none) and runs until stdin closes or Ctrl+C.
+// 8085 when none) and runs until Ctrl+C or the process is stopped.
 using System;
 using System.Threading;
 
@@ -22,16 +22,10 @@ namespace Server
                 e.Cancel = true;
                 done.Set();
             };
-            var stdin = new Thread(() =>
-            {
-                while (Console.In.ReadLine() != null) { }
-                done.Set();
-            }) { IsBackground = true };
 
             using var server = new GameServer(port);
             server.Start();
             Console.WriteLine("server listening on " + server.BaseAddress);
-            stdin.Start();
             done.Wait();
             return 0;
         }
