@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections;
 
 /// <summary>
 /// Main menu: fills its texts, starts the cross-promotion message and handles the tutorial, about,
@@ -7,10 +6,6 @@ using System.Collections;
 /// handled by generalGUIScript.
 /// </summary>
 public class UIControllerMenu : MonoBehaviour {
-
-	public GameObject[] gaMoveDown;
-	public GameObject[] gaMoveRight;
-	public GameObject[] gaMoveUp;
 
 	public AudioClip gvSoundClick;
 
@@ -49,63 +44,6 @@ public class UIControllerMenu : MonoBehaviour {
 		//cross-promotion message
 		gvPmaController.doDisplayMessage();
 
-		effectAtBegin();
-
-	}
-
-	private void effectAtBegin() {
-
-		foreach(GameObject goMoveDown in gaMoveDown) {
-
-			//move over from top
-			iTween.MoveFrom(goMoveDown,iTween.Hash("y",9.5f,"time",1.5f,"easetype","easeOutBounce"));
-
-		}
-
-		foreach(GameObject goMoveRight in gaMoveRight) {
-
-			//move right
-			iTween.MoveFrom(goMoveRight,iTween.Hash("x",-10f,"time",1.5f,"easetype","easeOutBounce"));
-
-		}
-
-		foreach(GameObject goMoveUp in gaMoveUp) {
-
-			//move up
-			iTween.MoveFrom(goMoveUp,iTween.Hash("y",-7f,"time",.5f,"easetype","linear"));
-
-		}
-
-	}
-
-	private void effectAtEnd() {
-
-		foreach(GameObject goMoveDown in gaMoveDown) {
-
-			//move out to top
-			iTween.MoveTo(goMoveDown,iTween.Hash("y",9.5f,"time",.25f,"easetype","linear"));
-
-		}
-
-		foreach(GameObject goMoveRight in gaMoveRight) {
-
-			//move out to left
-			iTween.MoveTo(goMoveRight,iTween.Hash("x",-10f,"time",.25f,"easetype","linear"));
-
-		}
-
-		foreach(GameObject goMoveUp in gaMoveUp) {
-
-			//move out to bottom
-			iTween.MoveTo(goMoveUp,iTween.Hash("y",-7f,"time",.25f,"easetype","linear"));
-
-		}
-
-	}
-
-	IEnumerator loadLevelAfterWait(string lvLevelName) {
-		yield return new WaitForSeconds(0.5f);
-		Application.LoadLevel(lvLevelName);
 	}
 
 	// Update is called once per frame
@@ -121,18 +59,13 @@ public class UIControllerMenu : MonoBehaviour {
 					//ask the game for its tutorial
 					customPlayerPrefs.setInt("tutorialActive", 1);
 
-					//start effects before loading new level
-					effectAtEnd();
-
-					StartCoroutine(loadLevelAfterWait("game"));
+					Application.LoadLevel("game");
 
 				}
 
 				if(gvRayHit.transform.gameObject.name == "buttonAbout") {
 
-					effectAtEnd();
-
-					StartCoroutine(loadLevelAfterWait("about"));
+					Application.LoadLevel("about");
 
 				}
 

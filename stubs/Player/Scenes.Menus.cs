@@ -41,9 +41,6 @@ public static partial class Scenes
 		Button("buttonAbout", -1.4f, -1.4f);
 		Button("buttonMusic", 1.4f, -1.4f);
 		Button("buttonInviteFb", 0, -2.4f);
-		ui.gaMoveDown = new GameObject[0];
-		ui.gaMoveRight = new GameObject[0];
-		ui.gaMoveUp = new GameObject[0];
 
 		// Quit popup, hidden until Escape; above the menu buttons.
 		popupController popup = Add<popupController>("popupController");

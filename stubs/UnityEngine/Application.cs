@@ -9,7 +9,6 @@ namespace UnityEngine
 {
 	public static class Application
 	{
-		public static string loadedLevelName { get { return PlayerLoop.sceneName; } }
 		public static void LoadLevel(string name) { PlayerLoop.LoadLevel(name); }
 		public static void OpenURL(string url) { PlayerLoop.Print("url", url); }
 
@@ -54,8 +53,6 @@ namespace UnityEngine
 
 		public static void SetInt(string key, int value) { values[key] = value; Save(); }
 		public static void SetString(string key, string value) { values[key] = value; Save(); }
-		public static bool HasKey(string key) { return values.ContainsKey(key); }
-		public static void DeleteAll() { values.Clear(); Save(); }
 
 		public static void Save()
 		{

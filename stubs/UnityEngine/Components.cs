@@ -10,7 +10,6 @@ namespace UnityEngine
 		public static float time { get { return (float)PlayerLoop.time; } }
 		public static float deltaTime { get { return PlayerLoop.frameTime; } }
 		public static float timeSinceLevelLoad { get { return (float)(PlayerLoop.time - PlayerLoop.levelLoadTime); } }
-		public static int frameCount { get { return PlayerLoop.frameCount; } }
 	}
 
 	public static class Screen
@@ -22,7 +21,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { PlayerLoop.Print("log", message == null ? "Null" : message.ToString()); }
-		public static void LogError(object message) { PlayerLoop.Print("error", message == null ? "Null" : message.ToString()); }
 	}
 
 	public class YieldInstruction { }
@@ -51,14 +49,13 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5;
-		public bool orthographic = true;
 
 		public static Camera main
 		{
 			get
 			{
 				foreach (GameObject go in PlayerLoop.objects)
-					if (go.tag == "MainCamera" && go.activeInHierarchy && go.camera != null) return go.camera;
+					if (go.tag == "MainCamera" && go.activeInHierarchy && go.GetComponent<Camera>() != null) return go.GetComponent<Camera>();
 				return null;
 			}
 		}
@@ -89,7 +86,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 	}
 
 	public class BoxCollider : Collider
@@ -125,7 +121,6 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public bool isTrigger;
 		internal virtual Rect2 Bounds { get { return new Rect2(); } }
 	}
 
@@ -171,7 +166,6 @@ namespace UnityEngine
 	{
 		public Vector2 velocity;
 		public bool isKinematic;
-		public float gravityScale;
 	}
 
 	// Moves bodies by their velocity, then sends OnTriggerEnter2D to both sides of each overlap
@@ -236,10 +230,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		Material shared = new Material();
 		public Material material { get { return shared; } set { shared = value; } }
-		public Material sharedMaterial { get { return shared; } set { shared = value; } }
 	}
-
-	public class MeshRenderer : Renderer { }
 
 	public class SpriteRenderer : Renderer
 	{
@@ -254,16 +245,14 @@ namespace UnityEngine
 		public int fontSize;
 	}
 
-	public class GUIElement : Behaviour { }
-
-	public class GUIText : GUIElement
+	public class GUIText : Behaviour
 	{
 		public string text = string.Empty;
 		public int fontSize;
 		public Color color = Color.white;
 	}
 
-	public class GUITexture : GUIElement
+	public class GUITexture : Behaviour
 	{
 		public Texture texture;
 		public Color color = Color.white;

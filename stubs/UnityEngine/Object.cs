@@ -19,8 +19,6 @@ namespace UnityEngine
 			set { if (this is Component) ((Component)this).gameObject.name = value; else objectName = value; }
 		}
 
-		public int GetInstanceID() { return id; }
-
 		// Unity's null: a destroyed object compares equal to null.
 		public static bool operator ==(Object a, Object b)
 		{
@@ -65,7 +63,6 @@ namespace UnityEngine
 		internal bool isPrefab;
 		internal bool keepOnLoad;
 		public string tag = "Untagged";
-		public int layer;
 
 		public GameObject() : this("New Game Object") { }
 
@@ -91,8 +88,6 @@ namespace UnityEngine
 			active = value;
 			if (value && activeInHierarchy) PlayerLoop.Awaken(this);
 		}
-
-		public bool CompareTag(string t) { return tag == t; }
 
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
@@ -131,8 +126,6 @@ namespace UnityEngine
 
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
 	}
 
 	public class Component : Object
@@ -146,9 +139,6 @@ namespace UnityEngine
 		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public AudioSource audio { get { return gameObject.audio; } }
 		public Rigidbody2D rigidbody2D { get { return gameObject.rigidbody2D; } }
-		public Renderer renderer { get { return gameObject.renderer; } }
-		public Camera camera { get { return gameObject.camera; } }
-		public bool CompareTag(string t) { return gameObject.tag == t; }
 	}
 
 	public class Behaviour : Component
@@ -176,14 +166,11 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
-		public void StopAllCoroutines() { PlayerLoop.StopCoroutines(this); }
 		public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { PlayerLoop.CancelInvoke(this); }
-		public static void print(object message) { Debug.Log(message); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Vector3 local;
 		Transform parentTransform;
@@ -205,8 +192,6 @@ namespace UnityEngine
 			set { localEulerAngles = value.eulerAngles; }
 		}
 
-		public Vector3 eulerAngles { get { return localEulerAngles; } set { localEulerAngles = value; } }
-
 		// Like Unity's parent setter, the world position is kept.
 		public Transform parent
 		{
@@ -222,16 +207,5 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
-
-		public Transform Find(string childName)
-		{
-			foreach (Transform t in children)
-				if (t.name == childName) return t;
-			return null;
-		}
-
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 }

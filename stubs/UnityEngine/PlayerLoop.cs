@@ -255,19 +255,9 @@ namespace UnityEngine
 			else if (yielded is IEnumerator) r.waitFor = StartCoroutine(r.owner, (IEnumerator)yielded).routine;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner)
-		{
-			routines.RemoveAll(r => r.owner == (object)owner);
-		}
-
 		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
 		{
 			invocations.Add(new Invocation { owner = owner, method = method, at = time + delay, repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner)
-		{
-			invocations.RemoveAll(i => i.owner == (object)owner);
 		}
 
 		internal static void Destroy(Object obj, float delay)
@@ -315,7 +305,6 @@ namespace UnityEngine
 		{
 			GameObject copy = new GameObject(source.name);
 			copy.tag = source.tag;
-			copy.layer = source.layer;
 			copy.active = source.active;
 			if (parent != null) copy.transform.parent = parent;
 			map[source] = copy;
