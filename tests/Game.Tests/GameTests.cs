@@ -91,7 +91,7 @@ public class GameTests
 		Assert.Equal("f", lanes[2].getBag().GetComponent<bag>().gvBagState);
 		Play.Do("wait 1.5");
 		Assert.True(firstBag == null);
-		Assert.NotNull(lanes[0].getBag());
+		Assert.True(lanes[0].getBag() != null);
 		Assert.Equal("thankYou", served.audio.clip.name);
 		Play.Do("wait 1.5");
 		Assert.True(served == null);
