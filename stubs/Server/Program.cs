@@ -5,29 +5,29 @@ using System.Threading;
 
 namespace Server
 {
-    public static class Program
-    {
-        public static int Main(string[] args)
-        {
-            int port = 8085;
-            if (args.Length > 0 && !int.TryParse(args[0], out port))
-            {
-                Console.Error.WriteLine("usage: Server [port]");
-                return 1;
-            }
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			int port = 8085;
+			if (args.Length > 0 && !int.TryParse(args[0], out port))
+			{
+				Console.Error.WriteLine("usage: Server [port]");
+				return 1;
+			}
 
-            var done = new ManualResetEventSlim();
-            Console.CancelKeyPress += (sender, e) =>
-            {
-                e.Cancel = true;
-                done.Set();
-            };
+			var done = new ManualResetEventSlim();
+			Console.CancelKeyPress += (sender, e) =>
+			{
+				e.Cancel = true;
+				done.Set();
+			};
 
-            using var server = new GameServer(port);
-            server.Start();
-            Console.WriteLine("server listening on " + server.BaseAddress);
-            done.Wait();
-            return 0;
-        }
-    }
+			using var server = new GameServer(port);
+			server.Start();
+			Console.WriteLine("server listening on " + server.BaseAddress);
+			done.Wait();
+			return 0;
+		}
+	}
 }
