@@ -65,8 +65,6 @@ public static class GamePlayer
 				Mouse(false, p.x, p.y);
 				break;
 			case "press":
-				Mouse(true, Number(xy[0]), Number(xy[1]));
-				break;
 			case "move":
 				Mouse(true, Number(xy[0]), Number(xy[1]));
 				break;
