@@ -12,8 +12,8 @@ public class musicController : MonoBehaviour
 	{
 		if(gvMusicController != null)
 		{
-			// Destroys only this component on a duplicate, not its GameObject.
-			Destroy(this);
+			// A duplicate goes with its GameObject, so its AudioSource does not play as well.
+			Destroy(gameObject);
 			return;
 		}
 		gvMusicController = this;

@@ -17,9 +17,20 @@ public class MenuTests
 		Play.Do("click buttonAbout", "wait 1");
 		Assert.Equal("about", PlayerLoop.sceneName);
 		Assert.Same(music, Play.Get<AudioSource>("backgroundMusic"));
+		Play.Do("click buttonBack", "wait 1");
+		Assert.Equal(1, MusicPlaying());
 		PlayerPrefs.SetInt("musicOff", 1);
-		Play.Do("wait 0.1");
-		Assert.False(music.enabled);
+		Play.Do("click buttonAbout", "wait 1", "click buttonBack", "wait 1");
+		Assert.Equal("menu", PlayerLoop.sceneName);
+		Assert.Equal(0, MusicPlaying());
+	}
+
+	static int MusicPlaying()
+	{
+		int playing = 0;
+		foreach (GameObject go in PlayerLoop.objects)
+			if (go.name == "backgroundMusic" && go.GetComponent<AudioSource>().enabled && go.GetComponent<AudioSource>().isPlaying) playing++;
+		return playing;
 	}
 
 	[Fact]
