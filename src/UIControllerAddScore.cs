@@ -177,6 +177,9 @@ public class UIControllerAddScore : MonoBehaviour {
 			//start effects before loading new level
 			effectAtEnd();
 			
+			//reset current score to 0
+			customPlayerPrefs.setInt("currentScore", 0);
+			
 			StartCoroutine(loadLevelAfterWait("menu"));
 		}
 		

@@ -338,8 +338,8 @@ public class UIControllerGameOver : MonoBehaviour {
 		
 		// if Android back button/esc is pressed -> quit
 		if(Input.GetKeyDown(KeyCode.Escape)) {
-			// Back or Esc quits at once, without the exit effect and without resetting
-			// currentScore.
+			// Back or Esc quits at once, without the exit effect.
+			customPlayerPrefs.setInt("currentScore", 0);
 			Application.Quit();
 		}
 		

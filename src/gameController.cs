@@ -472,9 +472,8 @@ public class gameController : MonoBehaviour {
 				lo_endValueArr.Add(lo_endValueArr[2] + lo_rangeArr[3]);
 			}
 			
-			// The integer upper bound is exclusive, so the last number of the total never comes
-			// up.
-			int lv_nextCustomer = Random.Range(1,lv_numberRangeMax);
+			// The integer upper bound is exclusive, so the total plus one lets its last number come up.
+			int lv_nextCustomer = Random.Range(1,lv_numberRangeMax + 1);
 			
 			if(lv_nextCustomer >= lo_startValueArr[0] && lv_nextCustomer <= lo_endValueArr[0])
 			{

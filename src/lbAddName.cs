@@ -88,7 +88,7 @@ public class lbAddName : MonoBehaviour
 
                 gvAddScore.SetScore(customPlayerPrefs.getInt("currentScore")); //setter for score
                 gvAddScore.SetBadgeNum(gvBadgeManager.getLastBadge());
-                customPlayerPrefs.setInt("highScore", 0);
+                customPlayerPrefs.setInt("currentScore", 0);
                 gvAddScore.enabled = true;
                 enabled = false;
             }
@@ -113,7 +113,7 @@ public class lbAddName : MonoBehaviour
                 for (int i = 0; i < input.Length; i++) {
                     c = input[i];
                     // Only letters, digits, underscore and space are accepted.
-                    if (char.IsLetterOrDigit(c) == true || c == '_' || c == ' ') {
+                    if ((char.IsLetterOrDigit(c) == true || c == '_' || c == ' ') && gvPlayerNameTemp.Length < gvMaxNameLength) {
                         if (!gvInitialpress) {
                             gvInitialpress = true;
                             // Removes the "_" placeholder before the first real character is

@@ -75,7 +75,7 @@ public class lbTopScores : MonoBehaviour
 			if(RankGrabAttempt.text != string.Empty) {
 				// Expects five tab- or newline-separated fields: rank, name, score, badge number,
 				// total scores.
-				string[] laTextlist = RankGrabAttempt.text.Split (new string[] {"\n", "\t"}, StringSplitOptions.RemoveEmptyEntries);
+				string[] laTextlist = RankGrabAttempt.text.Split (new string[] {"\n", "\t"}, StringSplitOptions.None);
 				gvRank = int.Parse(laTextlist[0]);
 				gvPlayerName = laTextlist[1];
 				gvScore = int.Parse(laTextlist[2]);
@@ -112,7 +112,7 @@ public class lbTopScores : MonoBehaviour
 			string[] laNames = new string[Mathf.FloorToInt(laTextlist.Length/2)];
 			string[] laScores = new string[laNames.Length];
 			//assigns names and scores to the different arrays
-			for(int i = 0; i < laTextlist.Length; i++) {
+			for(int i = 0; i < laNames.Length * 2; i++) {
 				if(i % 2 == 0)
 				{
 					laNames[Mathf.FloorToInt(i/2)] = laTextlist[i];

@@ -85,6 +85,7 @@ public class nonPickupItem : MonoBehaviour
             gs_bossScript.increaseAngerLevel();
 
             Destroy(gameObject);
+            return;
         }
 
         if (other.name == "player")

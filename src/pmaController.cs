@@ -121,9 +121,9 @@ public class pmaController : MonoBehaviour
 			// Any error or empty body ends the coroutine silently and the billboard stays hidden.
 			if(lvRequestAttempt.error == null && lvRequestAttempt.text != string.Empty)
 			{
-				// A body that is not a JSON object yields null here, and the TryGetValue calls
-				// below would then throw.
+				// A body that is not a JSON object yields null here and ends the coroutine like an error.
 				Dictionary<string,object>  responseObject	= Json.Deserialize(lvRequestAttempt.text) as Dictionary<string,object>;
+				if (responseObject == null) yield break;
 				object data									= 0;
 				
 				// debug

@@ -63,13 +63,14 @@ public class powerupManager : MonoBehaviour {
 		if(lv_tmpScoreIncrement == lv_decimalPart 
 		   && lv_tmpScoreIncrement != 0 
 		   && lv_currentScore != gv_scoreOld){
-			spawnPowerup(false);
-			go_boss.GetComponent<boss>().showPowerupAchieved();
+			if(spawnPowerup(false)){
+				go_boss.GetComponent<boss>().showPowerupAchieved();
+			}
 			gv_scoreOld = lv_currentScore;
 		}
 	}
 
-	public void spawnPowerup(bool gvIsHighlighted){
+	public bool spawnPowerup(bool gvIsHighlighted){
 		GameObject lo_powerup = pickRandomPowerup();
 		bool gvPowerupCreated;
 		
@@ -79,8 +80,11 @@ public class powerupManager : MonoBehaviour {
 			gvPowerupCreated = createPowerup(lo_powerup, false);		
 		}
 
-        string gvEvent = "game:" + lo_powerup.name + ":earned";
-        gameAnalyticsManager.postGaEvent(gvEvent);
+        if(gvPowerupCreated){
+	        string gvEvent = "game:" + lo_powerup.name + ":earned";
+	        gameAnalyticsManager.postGaEvent(gvEvent);
+        }
+        return gvPowerupCreated;
 						
 
 	}
@@ -121,7 +125,9 @@ public class powerupManager : MonoBehaviour {
 
 		if(lo_currentPowerup.gameObject.tag == "powerup_roadRunner")
 		{
-			StartCoroutine(usePowerupRoadrunner());
+			// A second one restarts the five seconds instead of running beside the first.
+			StopCoroutine("usePowerupRoadrunner");
+			StartCoroutine("usePowerupRoadrunner");
 			
 			gvEvent = "game:" + lo_currentPowerup.gameObject.name + ":used";
 			gameAnalyticsManager.postGaEvent(gvEvent);
@@ -132,7 +138,8 @@ public class powerupManager : MonoBehaviour {
 
 		if(lo_currentPowerup.gameObject.tag == "powerup_bossGone")
 		{
-			StartCoroutine(usePowerupBossGone());
+			StopCoroutine("usePowerupBossGone");
+			StartCoroutine("usePowerupBossGone");
 			gvEvent = "game:" + lo_currentPowerup.gameObject.name + ":used";
 			gameAnalyticsManager.postGaEvent(gvEvent);
 		}
@@ -217,11 +224,11 @@ public class powerupManager : MonoBehaviour {
 					iTween.PunchScale(lo_obj, iTween.Hash("x",0.5f,"y",0.5f,"time",1,"easetype","linear","looptype",iTween.LoopType.pingPong));	
 
 				}
-				break;
+				return true;
 			}
 		}
-		// Always true, even when no slot was free.
-		return true;
+		// False when every slot was full and nothing was made.
+		return false;
 	}
 
 }

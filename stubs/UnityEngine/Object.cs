@@ -166,6 +166,8 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		public Coroutine StartCoroutine(IEnumerator routine) { return PlayerLoop.StartCoroutine(this, routine); }
+		public Coroutine StartCoroutine(string methodName) { return PlayerLoop.StartCoroutine(this, methodName); }
+		public void StopCoroutine(string methodName) { PlayerLoop.StopCoroutine(this, methodName); }
 		public void Invoke(string methodName, float time) { PlayerLoop.AddInvoke(this, methodName, time, -1); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { PlayerLoop.AddInvoke(this, methodName, time, repeatRate); }
 	}

@@ -42,6 +42,7 @@ namespace UnityEngine
 			public double resumeTime;
 			public Routine waitFor;
 			public bool done;
+			public string name;
 		}
 
 		class Invocation
@@ -241,6 +242,20 @@ namespace UnityEngine
 			Step(r);
 			if (r.done) routines.Remove(r);
 			return new Coroutine { routine = r };
+		}
+
+		// Started by name, so that StopCoroutine with that name stops it, as in Unity.
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, string name)
+		{
+			Coroutine c = StartCoroutine(owner, (IEnumerator)Find(owner.GetType(), name, 0).Invoke(owner, null));
+			c.routine.name = name;
+			return c;
+		}
+
+		internal static void StopCoroutine(MonoBehaviour owner, string name)
+		{
+			foreach (Routine r in routines)
+				if (r.owner == owner && r.name == name) r.done = true;
 		}
 
 		static void Step(Routine r)

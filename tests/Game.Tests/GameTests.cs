@@ -70,6 +70,13 @@ public class GameTests
 		Play.Do("wait 3.5");
 		Assert.InRange(lanes[1].getLaneSpeed(), 3, 5);
 		Assert.Equal("Oh No!", Play.Get<boss>("boss").gvTextAngerLevel.text);
+
+		// An angry customer launched as an item only angers the boss.
+		int anger = (int)Play.Field(Play.Get<boss>("boss"), "gv_currentAngerLevel");
+		Play.Drop(3, lanes[1]).GetComponent<nonPickupItem>().gv_angerBoss = true;
+		Play.Do("wait 5");
+		Assert.Equal("Score: -9", Play.Text("TextScore"));
+		Assert.Equal(anger + 1, Play.Field(Play.Get<boss>("boss"), "gv_currentAngerLevel"));
 	}
 
 	[Fact]
@@ -126,7 +133,11 @@ public class GameTests
 		hud.addScore(100);
 		Play.Do("wait 0.1", "press -1.8 0", "move -1.8 2", "release");
 		Assert.Equal("powerup sec: 5", powerups.gvTxtPowerup.text);
-		Play.Do("wait 5.1");
+		Play.Do("wait 3");
+		hud.addScore(100);
+		Play.Do("wait 0.1", "key UpArrow", "wait 2.5");
+		Assert.True((bool)Play.Field(Play.Get<player>("player"), "gv_roadrunnerActive"));
+		Play.Do("wait 2.6");
 		Assert.Equal(string.Empty, powerups.gvTxtPowerup.text);
 
 		powerups.ga_powerups = new[] { kinds[2] };

@@ -59,6 +59,14 @@ public class ScoreTests
 		Assert.Equal("badgePayRaise", Play.Get<SpriteRenderer>("badge").sprite.name);
 		Assert.Equal("Anna 1", PlayerPrefs.GetString("playerName"));
 
+		// By touch keyboard only the current score is reset, as by keys.
+		Play.Start("addScore", true, "currentScore", 420, "highScore", 500);
+		Play.Get<lbAddName>("lbAddName").gvUseTouch = true;
+		Play.Do("wait 0.1", "type Anna", "key Return", "wait 2");
+		Assert.Equal("lbWeekly", PlayerLoop.sceneName);
+		Assert.Equal(500, PlayerPrefs.GetInt("highScore"));
+		Assert.Equal(0, PlayerPrefs.GetInt("currentScore"));
+
 		Play.Start("addScore", false, "currentScore", 420);
 		Play.Do("wait 0.5", "type Bob", "key Return", "wait 1");
 		Assert.Equal("addScore", PlayerLoop.sceneName);
@@ -92,6 +100,15 @@ public class ScoreTests
 		Play.Do("wait 1");
 		Assert.Equal("No rank yet.", Play.Text("TextYourHighestRank"));
 		Assert.Equal(string.Empty, Play.Text("TextConErrorMessage"));
+
+		// An empty name keeps its field in the rank and drops the odd field from the top list.
+		Play.Start("lbAlltime", true, "GUID", "blank");
+		Play.server.AddScore("other", "Ann", 90, 0, "214001", DateTime.UtcNow);
+		Play.server.AddScore("blank", "", 50, 0, "214001", DateTime.UtcNow);
+		Play.Do("wait 1");
+		Assert.Equal("Rank: 2 of 2", Play.Text("TextYourHighestRank"));
+		Assert.Equal("Score: 50", Play.Text("TextYourHighestScore"));
+		Assert.Equal("Ann\n", Play.Text("TextLbNames"));
 
 		Play.Start("lbWeekly", false);
 		Play.Do("wait 1");
