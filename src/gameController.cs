@@ -292,7 +292,7 @@ public class gameController : MonoBehaviour {
 	
 	public bool setLaneSpeed (int io_speed)
 	{
-		gv_laneSpeed = (float)io_speed;
+		gv_laneSpeed = io_speed;
 		return true;
 	}
 	
@@ -447,26 +447,26 @@ public class gameController : MonoBehaviour {
 		// Handles at most four idle customers; with more, the rest are never picked.
 		if (lv_numberRangeMax != 0)
 		{
-			int lv_itmrlsStuffInRange = lo_rangeArr.Count;
-			if (lv_itmrlsStuffInRange > 0)
+			int lv_idleCustomerCount = lo_rangeArr.Count;
+			if (lv_idleCustomerCount > 0)
 			{
 				lo_startValueArr.Add (1);
 				lo_endValueArr.Add(lo_rangeArr[0]);
 			}
 			
-			if (lv_itmrlsStuffInRange > 1)
+			if (lv_idleCustomerCount > 1)
 			{
 				lo_startValueArr.Add (lo_endValueArr[0]+1);
 				lo_endValueArr.Add(lo_endValueArr[0] + lo_rangeArr[1]);
 			}
 			
-			if (lv_itmrlsStuffInRange > 2)
+			if (lv_idleCustomerCount > 2)
 			{
 				lo_startValueArr.Add (lo_endValueArr[1]+1);
 				lo_endValueArr.Add(lo_endValueArr[1] + lo_rangeArr[2]);
 			}
 			
-			if (lv_itmrlsStuffInRange > 3)
+			if (lv_idleCustomerCount > 3)
 			{
 				lo_startValueArr.Add (lo_endValueArr[2]+1);
 				lo_endValueArr.Add(lo_endValueArr[2] + lo_rangeArr[3]);
