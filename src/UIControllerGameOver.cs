@@ -129,10 +129,10 @@ public class UIControllerGameOver : MonoBehaviour {
 		}
 		
 		// MoveFrom with x 6.5 brings these in from the right, so they move left into place.
-		foreach(GameObject goMoveRight in gaMoveLeft) {
+		foreach(GameObject goMoveLeft in gaMoveLeft) {
 			
 			//move left
-			iTween.MoveFrom(goMoveRight,iTween.Hash("x",6.5f,"time",1.5f,"easetype","easeOutElastic"));
+			iTween.MoveFrom(goMoveLeft,iTween.Hash("x",6.5f,"time",1.5f,"easetype","easeOutElastic"));
 			
 		}
 		
@@ -154,10 +154,10 @@ public class UIControllerGameOver : MonoBehaviour {
 			
 		}
 		
-		foreach(GameObject goMoveRight in gaMoveLeft) {
+		foreach(GameObject goMoveLeft in gaMoveLeft) {
 			
 			//move right
-			iTween.MoveTo(goMoveRight,iTween.Hash("x",6.5f,"time",.25f,"easetype","linear"));
+			iTween.MoveTo(goMoveLeft,iTween.Hash("x",6.5f,"time",.25f,"easetype","linear"));
 			
 		}
 		

@@ -95,14 +95,14 @@ public class facebookIntegration : MonoBehaviour
 		}
 	}
 	
-	private void login(FacebookDelegate gvCallbackMethod)
+	private void login(FacebookDelegate ivCallbackMethod)
 	{
 		if(gvDebug)
 		{
 			Debug.Log(">>> login started");
 		}
 		// Requests the "email" and "publish_actions" permissions in one login.
-		FB.Login("email,publish_actions", gvCallbackMethod );
+		FB.Login("email,publish_actions", ivCallbackMethod );
 	}
 	
 	/// <summary>

@@ -56,11 +56,11 @@ public class powerupManager : MonoBehaviour {
 		// Example: score 300 gives 3.0, equal to its floor, so a power-up is earned; 350 gives 3.5
 		// and is skipped.
 		float lv_tmpScoreIncrement = lv_currentScore / gv_scoreIncrement;
-		float lv_decimalPart = Mathf.Floor(Mathf.Abs(lv_tmpScoreIncrement));
+		float lv_integerPart = Mathf.Floor(Mathf.Abs(lv_tmpScoreIncrement));
 
 		// Update runs every frame, so comparing with gv_scoreOld stops the same multiple from
 		// spawning again while the score holds; zero never counts.
-		if(lv_tmpScoreIncrement == lv_decimalPart 
+		if(lv_tmpScoreIncrement == lv_integerPart 
 		   && lv_tmpScoreIncrement != 0 
 		   && lv_currentScore != gv_scoreOld){
 			if(spawnPowerup(false)){
@@ -70,21 +70,21 @@ public class powerupManager : MonoBehaviour {
 		}
 	}
 
-	public bool spawnPowerup(bool gvIsHighlighted){
+	public bool spawnPowerup(bool ivIsHighlighted){
 		GameObject lo_powerup = pickRandomPowerup();
-		bool gvPowerupCreated;
+		bool lvPowerupCreated;
 		
-		if(gvIsHighlighted){
-			gvPowerupCreated = createPowerup(lo_powerup, true);
+		if(ivIsHighlighted){
+			lvPowerupCreated = createPowerup(lo_powerup, true);
 		}else{
-			gvPowerupCreated = createPowerup(lo_powerup, false);		
+			lvPowerupCreated = createPowerup(lo_powerup, false);		
 		}
 
-        if(gvPowerupCreated){
-	        string gvEvent = "game:" + lo_powerup.name + ":earned";
-	        gameAnalyticsManager.postGaEvent(gvEvent);
+        if(lvPowerupCreated){
+	        string lvEvent = "game:" + lo_powerup.name + ":earned";
+	        gameAnalyticsManager.postGaEvent(lvEvent);
         }
-        return gvPowerupCreated;
+        return lvPowerupCreated;
 						
 
 	}
@@ -106,8 +106,8 @@ public class powerupManager : MonoBehaviour {
 		
 		if(lo_currentPowerup.gameObject.tag == "powerup_laneSpeedDecrease"){
 		
-			for(int gvI=0; gvI < ga_lanes.Length; gvI++){
-				lane ls_lane = ga_lanes[gvI].GetComponent<lane>();
+			for(int i=0; i < ga_lanes.Length; i++){
+				lane ls_lane = ga_lanes[i].GetComponent<lane>();
 				if(ls_lane.getIsActive()){
 					ls_lane.setLaneSpeed(2);
 				}
@@ -121,7 +121,7 @@ public class powerupManager : MonoBehaviour {
 		}
 
         // The lane power-up posts no "used" event, only the other two do.
-        string gvEvent = string.Empty;
+        string lvEvent = string.Empty;
 
 		if(lo_currentPowerup.gameObject.tag == "powerup_roadRunner")
 		{
@@ -129,8 +129,8 @@ public class powerupManager : MonoBehaviour {
 			StopCoroutine("usePowerupRoadrunner");
 			StartCoroutine("usePowerupRoadrunner");
 			
-			gvEvent = "game:" + lo_currentPowerup.gameObject.name + ":used";
-			gameAnalyticsManager.postGaEvent(gvEvent);
+			lvEvent = "game:" + lo_currentPowerup.gameObject.name + ":used";
+			gameAnalyticsManager.postGaEvent(lvEvent);
 			
 
 
@@ -140,8 +140,8 @@ public class powerupManager : MonoBehaviour {
 		{
 			StopCoroutine("usePowerupBossGone");
 			StartCoroutine("usePowerupBossGone");
-			gvEvent = "game:" + lo_currentPowerup.gameObject.name + ":used";
-			gameAnalyticsManager.postGaEvent(gvEvent);
+			lvEvent = "game:" + lo_currentPowerup.gameObject.name + ":used";
+			gameAnalyticsManager.postGaEvent(lvEvent);
 		}
 
 
@@ -215,10 +215,10 @@ public class powerupManager : MonoBehaviour {
 	private bool createPowerup(GameObject io_powerup, bool ivIsHighlighted){
 		// Slot index equals inventory count, so a new item goes into the first free slot; when
 		// every slot is full, nothing is made.
-		for(int gvI=0; gvI<ga_powerupsPositions.Length; gvI++){
+		for(int i=0; i<ga_powerupsPositions.Length; i++){
 			
-			if(ga_powerupInventory.Count == gvI){
-				GameObject lo_obj = Instantiate(io_powerup, new Vector2(ga_powerupsPositions[gvI].transform.position.x, ga_powerupsPositions[gvI].transform.position.y) ,transform.rotation) as GameObject;
+			if(ga_powerupInventory.Count == i){
+				GameObject lo_obj = Instantiate(io_powerup, new Vector2(ga_powerupsPositions[i].transform.position.x, ga_powerupsPositions[i].transform.position.y) ,transform.rotation) as GameObject;
 				ga_powerupInventory.Add(lo_obj);
 				if(ivIsHighlighted && lo_obj != null){
 					iTween.PunchScale(lo_obj, iTween.Hash("x",0.5f,"y",0.5f,"time",1,"easetype","linear","looptype",iTween.LoopType.pingPong));	
