@@ -108,15 +108,11 @@ public class UIControllerGameOver : MonoBehaviour {
 	}
 
 	private string cocatenateLinkDescr() {
-		string tmp = "<b>" + gvFbLinkDescr + "</b>";		
-				
-		return tmp;
+		return "<b>" + gvFbLinkDescr + "</b>";
 	}
 
 	private string cocatenateLinkName() {
-		string tmp = "Grab the Cupcakes - " + gvFbLinkName;
-		
-		return tmp;
+		return "Grab the Cupcakes - " + gvFbLinkName;
 	}
 
 	private void effectAtBegin() {

@@ -13,9 +13,7 @@ public class customPlayerPrefs : MonoBehaviour
 	//RETURN: var -> value stored in PlayerPrefs, if none, default
 	public static int getInt (string ivVariable)
 	{
-		int lvVar = 0;
-        lvVar = PlayerPrefs.GetInt(ivVariable);
-	    return lvVar;
+		return PlayerPrefs.GetInt(ivVariable);
 	}
 
 	/// <summary>
@@ -23,9 +21,7 @@ public class customPlayerPrefs : MonoBehaviour
 	/// </summary>
 	public static string getString(string ivVariable)
 	{
-		string lvVar = string.Empty;
-        lvVar = PlayerPrefs.GetString(ivVariable);
-        return lvVar;
+		return PlayerPrefs.GetString(ivVariable);
     }
 
     //SET VALUES

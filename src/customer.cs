@@ -141,7 +141,6 @@ public class customer : MonoBehaviour {
                         new Vector2(transform.position.x, transform.position.y),
                             transform.rotation) as Rigidbody2D;
 
-                    lane tmpLane = go_Lane.GetComponent<lane>();
                     pickupItem tmpItemScript = lvItemRb.GetComponent<pickupItem>();
                     tmpItemScript.rememberCustomer(gameObject);
                     tmpItemScript.rememberLane(go_Lane);
@@ -156,7 +155,6 @@ public class customer : MonoBehaviour {
                         new Vector2(transform.position.x, transform.position.y),
                             ga_nonPickup[lvRngItem].transform.rotation) as Rigidbody2D;
 
-                    lane tmpLane = go_Lane.GetComponent<lane>();
                     nonPickupItem tmpItemScript = lvItemRb.GetComponent<nonPickupItem>();
                     tmpItemScript.rememberCustomer(gameObject);
                     tmpItemScript.rememberLane(go_Lane);

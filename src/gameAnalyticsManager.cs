@@ -48,7 +48,7 @@ public class gameAnalyticsManager : MonoBehaviour
     /// </summary>
     public static void prepareForceSubmitEvents()
     {
-        GA.SettingsGA.SubmitInterval = (int)9999;
+        GA.SettingsGA.SubmitInterval = 9999;
     }
 
     /// <summary>
@@ -57,6 +57,6 @@ public class gameAnalyticsManager : MonoBehaviour
     public static void forceSubmitEvents()
     {
         GA_Queue.ForceSubmit();
-        GA.SettingsGA.SubmitInterval = (int)10;
+        GA.SettingsGA.SubmitInterval = 10;
     }
 }

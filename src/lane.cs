@@ -191,10 +191,7 @@ public class lane : MonoBehaviour {
 	
 	public GameObject getBag()
 	{
-		GameObject lo_gameObject = gvBag;
-		
-		return lo_gameObject;
-		
+		return gvBag;
 	}
 	
 	/// <summary>

@@ -108,30 +108,25 @@ public class lbTopScores : MonoBehaviour
 			
 			string[] laTextlist = GetScoresAttempt.text.Split (new string[] {"\n", "\t"}, StringSplitOptions.RemoveEmptyEntries);
 			
-			// Fields come in name/score pairs, so an odd trailing field is dropped by the floor.
-			string[] laNames = new string[Mathf.FloorToInt(laTextlist.Length/2)];
+			// Fields come in name/score pairs, so an odd trailing field is dropped by the integer division.
+			string[] laNames = new string[laTextlist.Length/2];
 			string[] laScores = new string[laNames.Length];
 			//assigns names and scores to the different arrays
 			for(int i = 0; i < laNames.Length * 2; i++) {
 				if(i % 2 == 0)
 				{
-					laNames[Mathf.FloorToInt(i/2)] = laTextlist[i];
+					laNames[i/2] = laTextlist[i];
 				}
 				else {
-					laScores[Mathf.FloorToInt(i/2)] = laTextlist[i];
+					laScores[i/2] = laTextlist[i];
 				}
 			}
 			//combines ranks, names and scores into 3 strings for the UI
 			for (int i = 0; i < laNames.Length; i++) {
 				// Builds three parallel newline-separated columns, e.g. "1.\n2.\n", names, scores.
-				string lvScoresRank = string.Empty + (i + 1) + ".";
-				gvScoresRanks = gvScoresRanks + lvScoresRank + "\n";
-				
-				string lvScoresName = laNames[i];
-				gvScoresNames = gvScoresNames + lvScoresName + "\n";
-				
-				string lvScoresScore = laScores[i];
-				gvScoresScores = gvScoresScores + lvScoresScore + "\n";
+				gvScoresRanks = gvScoresRanks + (i + 1) + ".\n";
+				gvScoresNames = gvScoresNames + laNames[i] + "\n";
+				gvScoresScores = gvScoresScores + laScores[i] + "\n";
 			}
 		}
 		// Runs for both success and error, so the UI always gets shown.

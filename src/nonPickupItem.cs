@@ -50,18 +50,13 @@ public class nonPickupItem : MonoBehaviour
     /// </summary>
     void Update()
     {
-        float lvLaneSpeed;
-        lane tmplane = go_lane.GetComponent<lane>();
-        lvLaneSpeed = tmplane.getLaneSpeed();
-
-        moveAtSpeed(lvLaneSpeed);
+        moveAtSpeed(go_lane.GetComponent<lane>().getLaneSpeed());
     }
 
     void moveAtSpeed(float speed)
     {
         // Moves at half the lane speed; for example, lane speed 4 gives an upward velocity of 2.
-        float lvClampedSpeed = speed / 2;
-        rigidbody2D.velocity = new Vector2(0, lvClampedSpeed);
+        rigidbody2D.velocity = new Vector2(0, speed / 2);
     }
 
     public bool dropItem()
@@ -77,8 +72,6 @@ public class nonPickupItem : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D other)
     {
-        player tmpPlayer = go_player.GetComponent<player>();
-
         //ANGRY CUSTOMER LAUNCHED AS ITEM
         if(gv_angerBoss && other.name == "player")
         {

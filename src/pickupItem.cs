@@ -47,24 +47,14 @@ public class pickupItem : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float gvSpeed;
-		
-		//get the speed-value of the lane-script
-		lane gvLane = go_lane.GetComponent<lane>();
-		gvSpeed = gvLane.getLaneSpeed();
-
-		//let the pickup-item move
-		moveAtSpeed(gvSpeed);
+		//let the pickup-item move at the speed of its lane
+		moveAtSpeed(go_lane.GetComponent<lane>().getLaneSpeed());
 
 	}
 
 	void moveAtSpeed(float speed) {
-		float lvSpeed;
-		
 		// Half the lane speed, so a lane speed of -4 gives a fall velocity of -2 on y.
-		lvSpeed = speed/2;
-		
-		rigidbody2D.velocity = new Vector2(0f, lvSpeed);
+		rigidbody2D.velocity = new Vector2(0f, speed/2);
 
 		
 	}

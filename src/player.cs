@@ -138,7 +138,6 @@ public class player : MonoBehaviour {
                 gameObject.transform.position = v3;
 
                 gvNewPos = gameObject.transform.position.x;
-                Vector3 lvRotation = new Vector3(0, 0, 0);
 
                 if (gvOldPos < gvNewPos)
                 {

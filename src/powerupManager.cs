@@ -207,9 +207,7 @@ public class powerupManager : MonoBehaviour {
 
 
 	private GameObject pickRandomPowerup(){
-		int li_idxPowerup = Random.Range(0, ga_powerups.Length);
-		GameObject lo_powerup = ga_powerups[li_idxPowerup];
-		return lo_powerup;
+		return ga_powerups[Random.Range(0, ga_powerups.Length)];
 	}
 
 	private bool createPowerup(GameObject io_powerup, bool ivIsHighlighted){

@@ -14,7 +14,7 @@ public class progressController : MonoBehaviour {
 		// The score saved earlier is clamped to 0..600 so the bar never passes full width.
 		gvCurrentScore = Mathf.Clamp(gvCurrentScore,0,gvMaxProgress);
 		// Example: 300 of 600 scales the width to half.
-		gvSpriteProgress.transform.localScale = new Vector3(gvSpriteProgress.transform.localScale.x * ((float) gvCurrentScore / (float) gvMaxProgress) ,1,1);
+		gvSpriteProgress.transform.localScale = new Vector3(gvSpriteProgress.transform.localScale.x * ((float) gvCurrentScore / gvMaxProgress) ,1,1);
 
 	}
 }
