@@ -107,11 +107,11 @@ public class UIControllerGameOver : MonoBehaviour {
 
 	}
 
-	private string cocatenateLinkDescr() {
+	private string concatenateLinkDescr() {
 		return "<b>" + gvFbLinkDescr + "</b>";
 	}
 
-	private string cocatenateLinkName() {
+	private string concatenateLinkName() {
 		return "Grab the Cupcakes - " + gvFbLinkName;
 	}
 
@@ -192,7 +192,7 @@ public class UIControllerGameOver : MonoBehaviour {
 				if(gvRayHit.transform.gameObject.name == "buttonShareFb") {
 					
 					//send fb link
-					gvFbManager.postFbFeed(gvFbPictureUrl, cocatenateLinkName(), cocatenateLinkDescr());
+					gvFbManager.postFbFeed(gvFbPictureUrl, concatenateLinkName(), concatenateLinkDescr());
 					gvButtonShareFb.color = Color.white;
 					
 				}

@@ -24,7 +24,7 @@ public class bag : MonoBehaviour {
 		if (other.tag == "pickup")
 		{
 			other.GetComponent<CircleCollider2D>().enabled = false;
-			StartCoroutine(showbagStuff());
+			StartCoroutine(showBagStuff());
 		}
 	}
 
@@ -32,7 +32,7 @@ public class bag : MonoBehaviour {
 	/// Flashes the stuffed sprite for a quarter second, then restores the sprite that matches the
 	/// current state.
 	/// </summary>
-	IEnumerator showbagStuff()
+	IEnumerator showBagStuff()
 	{
 		GetComponent<SpriteRenderer>().sprite = gvSpriteBagStuffed;
 		yield return new WaitForSeconds(0.25f);

@@ -41,7 +41,7 @@ public class boss : MonoBehaviour {
     /// <summary>
     /// Thirty perfect catches in a row lower anger by one level.
     /// </summary>
-    private int gvPerfectRunTreshhold = 30;
+    private int gvPerfectRunThreshold = 30;
 
     private Vector3 gvBossOriginPos;
 
@@ -49,7 +49,7 @@ public class boss : MonoBehaviour {
     {
         gv_currentAngerLevel = 0;
         gvBlockAngerLevel = false;
-        gvPerfectRunTreshhold = 30;
+        gvPerfectRunThreshold = 30;
 
         gvBossOriginPos = gameObject.transform.position;
 
@@ -138,7 +138,7 @@ public class boss : MonoBehaviour {
 
         // Uses equality, so the count must be reset to 0 right after reaching 30 or it would never
         // match again.
-        if (gvPerfectRunCurrentNum == gvPerfectRunTreshhold)
+        if (gvPerfectRunCurrentNum == gvPerfectRunThreshold)
         {
             decreaseAngerLevel();
             StartCoroutine(showSpeechBubble("Perfect!"));
@@ -234,11 +234,11 @@ public class boss : MonoBehaviour {
     /// Forward turns the boss, walks him to x = 5 over two seconds and plays the leaving sound;
     /// backward walks him back to his start x and turns him to face forward again.
     /// </summary>
-    IEnumerator playBossGoneAnimation(bool ivFoward)
+    IEnumerator playBossGoneAnimation(bool ivForward)
     {
         Vector3 lvRotation = new Vector3(0, 0, 0);
 
-        if (ivFoward)
+        if (ivForward)
         {
             gv_animator.SetTrigger("turn");
             // Waits 0.3 seconds so the turn animation plays before the sprite is flipped.

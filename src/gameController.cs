@@ -296,7 +296,7 @@ public class gameController : MonoBehaviour {
 		return true;
 	}
 	
-	public bool setLaneChoas(GameObject io_lane)
+	public bool setLaneChaos(GameObject io_lane)
 	{
 		// Here the speed is 3 to 5.
 		int lv_newSpeed = Random.Range(3,6);

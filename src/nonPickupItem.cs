@@ -92,7 +92,7 @@ public class nonPickupItem : MonoBehaviour
             }
             else
             {
-                gvGame.setLaneChoas(go_lane);
+                gvGame.setLaneChaos(go_lane);
                 gs_bossScript.resetPerfectRun();
 
                 //SHAKE CAMERA

@@ -70,7 +70,7 @@ public class pmaController : MonoBehaviour
 	{
 		// Both the renderer and the object to activate must come from the same orientation, or the
 		// image lands on a hidden billboard.
-		if(pmaConfig.isLandscsape)
+		if(pmaConfig.isLandscape)
 		{
 			gvBillboardRender		= gvBullBoardLandscapeRender;
 			gvBillBoardToActivate	= gvBullBoardLandscapeObj;
@@ -206,17 +206,17 @@ public class pmaController : MonoBehaviour
 					// convert i.e. PHP compatible
 					if(Convert.ToInt32(data) == 1)
 					{
-						pmaConfig.isLandscsape = true;
+						pmaConfig.isLandscape = true;
 					}
 					else
 					{
-						pmaConfig.isLandscsape = false;
+						pmaConfig.isLandscape = false;
 					}
 					
 					// debug
 					if(gvDebug)
 					{
-						Debug.Log(pmaConfig.isLandscsape);
+						Debug.Log(pmaConfig.isLandscape);
 					}
 				}
 				

@@ -14,5 +14,5 @@ public static class pmaConfig
     public static string androidURL;
     public static int messageProb;
     public static bool showOnStartUp;
-    public static bool isLandscsape;
+    public static bool isLandscape;
 }
