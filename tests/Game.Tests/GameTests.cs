@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// Jobs 5 to 11: the game scene.
+// The game scene: the tutorial, a round, catching, bags, power-ups, the boss and the HUD.
 public class GameTests
 {
 	[Fact]

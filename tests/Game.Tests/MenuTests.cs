@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 4, 16 and 17: the menu, its popups and the screens it leads to.
+// The menu, its popups and the screens it leads to.
 public class MenuTests
 {
 	[Fact]

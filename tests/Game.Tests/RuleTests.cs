@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// The rules that the jobs rest on.
+// The rules that the screens and the game rest on.
 public class RuleTests
 {
 	[Fact]

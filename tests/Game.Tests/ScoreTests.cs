@@ -2,7 +2,7 @@ using System;
 using UnityEngine;
 using Xunit;
 
-// Jobs 12 to 15: the game-over screen, sharing, adding a score and the leaderboards.
+// The game-over screen, sharing, adding a score and the leaderboards.
 public class ScoreTests
 {
 	[Fact]
