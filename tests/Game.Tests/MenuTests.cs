@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// The menu, its popups and the screens it leads to.
+// The menu, its popups, the screens it leads to, and analytics.
 public class MenuTests
 {
 	[Fact]
